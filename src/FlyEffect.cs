@@ -1,0 +1,48 @@
+using UnityEngine;
+using LitJson;
+using Random = UnityEngine.Random;
+using UnityEngine.UI;
+
+public class FlyEffect : MonoBehaviour {
+    public GameObject FlyMoveFabs;
+    public GameObject FlyCon;
+    public GameObject MoveCoinPosObj;
+
+    /// <summary>
+    /// 飞出延伸动画
+    /// </summary>
+    /// <param name="num">数量，原则上不超过10个</param>
+    /// <param name="startPos">开始位置</param>
+    /// <param name="startPosType">开始位置类型，传coin是金币，其他的填sprite，资源路径需要填写</param>
+    /// <param name="posY">开始位置y轴偏移</param>
+    public void FlyEffectShow(int num, Vector3 startPos, string startPosType = "coin",float posY = 100f,string loadImgName = "",string loadImgPath = "",float scale=1f)
+    {
+        if(loadImgName != "")
+        {
+            // This sets the sprite on the template itself, so it also applies to later calls that
+            // pass no name.
+            FlyMoveFabs.GetComponent<Image>().sprite = Util.GetSpritePrefabs(loadImgName,loadImgPath);
+        }
+
+        // At most 10 coins are spawned, and zero or a negative count spawns none.
+        if(num > 10)
+        {
+            num = 10;
+        }
+        for (int i = 0; i< num; i++)
+        {
+            GameObject effectItem = Instantiate(FlyMoveFabs);
+            effectItem.transform.SetParent(FlyCon.gameObject.transform);
+            // Only x and y come from startPos, and z keeps its value from after parenting.
+            Vector3 temPos = effectItem.transform.position;
+            temPos.x = startPos.x;
+            temPos.y = startPos.y;
+            effectItem.transform.position = temPos;
+            effectItem.transform.localScale = new Vector3(scale, scale, scale);
+            effectItem.AddComponent<curve>();
+            // Every coin flies to the counter's current position in 0.5 s and destroys itself when
+            // it arrives.
+            effectItem.GetComponent<curve>().StartMove(effectItem.transform.position, MoveCoinPosObj.transform.position, false, 0.5f);
+        }
+    }
+}
