@@ -56,6 +56,8 @@ public class OverUIMediator : EventMediator
 
     void onViewADClicked()
     {
+        // AdPlayerComplete runs on this GameObject once the video ends
+        ToponAdManager.Instance.ShowVideo(EventSource.OverADBtn, view.gameObject, "AdPlayerComplete");
     }
     void onViewRestClicked()
     {

@@ -71,7 +71,7 @@ public class ToponAdManager : MonoBehaviour
         if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
         {
             // Order matters here: the SDK is started, then consent is set per network, then the
-            // first rewarded video, interstitial and native ad are loaded.
+            // first rewarded video, interstitial, native ad and banner are loaded.
             ATManager.loadToolsPlugins();
             InitSDK();
             ShowGDPRAuth();
@@ -79,6 +79,7 @@ public class ToponAdManager : MonoBehaviour
             curInterstitial = mPlacementId_interstitial_all;
             LoadInterstitialAd(curInterstitial);
             LoadNativeAd();
+            StartLoadBanner();
         }
        
     }

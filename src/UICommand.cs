@@ -1,6 +1,7 @@
 using strange.extensions.command.impl;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.dispatcher.api;
+using strange.extensions.mediation.impl;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,0 +1,4 @@
+public class GameProperties
+{
+    public string DefaultLocale = "zh_CN";
+}

@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using System.Globalization;
+using strange.extensions.mediation.impl;
+using UnityEngine;
+
+/// <summary>
+/// The game's data: saved values live in PlayerPrefs, the rest only for the session.
+/// </summary>
+public class Model
+{
+    public Dictionary<int, View> UI_View_Dic = new Dictionary<int, View>();
+
+    public ScBallGetMyEat myEat;
+    public ScBall_openBallSingle TriangleInfo;
+    public string redGiftToke_Common = "";
+    public string redGiftToke_CanDouble = "";
+    public bool isShowMenuTipsUI;
+    public bool isCanFirstGetMyEatInfo = true;
+    public bool isGameOverToOverUI;
+
+    public int GetLevel(string key)
+    {
+        return PlayerPrefs.GetInt("Level" + key, 1);
+    }
+
+    public int GetScore(string key)
+    {
+        return PlayerPrefs.GetInt("Score" + key, 0);
+    }
+
+    public int GetHighestScore(string key)
+    {
+        return PlayerPrefs.GetInt("HighestScore" + key, 0);
+    }
+
+    public string GetLocale()
+    {
+        return PlayerPrefs.GetString("Locale", "");
+    }
+
+    public void SetLocale(string locale)
+    {
+        PlayerPrefs.SetString("Locale", locale);
+    }
+
+    public double GetSoundMusicVolume()
+    {
+        return double.Parse(PlayerPrefs.GetString("SoundMusicVolume", "1"), CultureInfo.InvariantCulture);
+    }
+
+    public void SetSoundMusicVolume(double volume)
+    {
+        PlayerPrefs.SetString("SoundMusicVolume", volume.ToString("R", CultureInfo.InvariantCulture));
+    }
+
+    public double GetSoundEffectVolume()
+    {
+        return double.Parse(PlayerPrefs.GetString("SoundEffectVolume", "1"), CultureInfo.InvariantCulture);
+    }
+
+    public void SetSoundEffectVolume(double volume)
+    {
+        PlayerPrefs.SetString("SoundEffectVolume", volume.ToString("R", CultureInfo.InvariantCulture));
+    }
+}
