@@ -35,7 +35,7 @@ public static class Program
             + ", level limit: " + signals.Level_Insert_Controller_Times + ", all-insert times: " + signals.gpv_all_insert_times);
 
         Step("Main: the start screen, the managers start");
-        GameObject main = Scenes.Main();
+        GameObject main = Scenes.MainScreen();
         Scenes.Frames(2.5f);
         Scenes.Tap(main, "Center/StartBtn");
         Console.WriteLine("start without consent, tip: " + Scenes.Text(main, "TipsCon"));

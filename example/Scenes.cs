@@ -69,7 +69,7 @@ public static class Scenes
     }
 
     /// <summary>The start screen of Main and the managers that live there.</summary>
-    public static GameObject Main()
+    public static GameObject MainScreen()
     {
         SceneManager.LoadScene("Main");
         GameObject managers = new GameObject("Managers");
