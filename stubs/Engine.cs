@@ -184,7 +184,6 @@ namespace UnityEngine
         public Vector2(float x, float y) { this.x = x; this.y = y; }
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
         public static Vector2 operator *(float k, Vector2 a) { return new Vector2(k * a.x, k * a.y); }
-        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y); }
     }
 
     public struct Vector3
@@ -207,7 +206,7 @@ namespace UnityEngine
         public static float time, deltaTime, timeScale = 1;
     }
 
-    public enum RuntimePlatform { WindowsPlayer, OSXPlayer, LinuxPlayer, Android, IPhonePlayer }
+    public enum RuntimePlatform { WindowsPlayer, Android, IPhonePlayer }
 
     public static class Application
     {

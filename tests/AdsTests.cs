@@ -41,6 +41,11 @@ public class AdsTests : GameTest
         Assert.Equal(new[] { AdsActionType.Shown, AdsActionType.Rewarded, AdsActionType.Closed }, Actions(AdsShowType.RewardedVideo));
         Assert.Equal(EventSource.SuccConOpenBtn, ((AdsEvent)heard[0].data).Source);
         Assert.True(ToponAdManager.Instance.IsVideoReady());
+        // a second reward for the same show runs nothing
+        object listener = typeof(ToponAdManager).GetField("_rewardedVideoListener", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ToponAdManager.Instance);
+        ((AnyThinkAds.Api.ATRewardedVideoListener)listener).onReward("YOUR_REWARDED_VIDEO_PLACEMENT_ID");
+        Assert.Equal(1, target.calls);
+        Assert.Equal(3, heard.Count);
 
         ToponAdManager.Instance.ShowInterstitialAd(EventSource.FailNative, false, target.gameObject, "Done");
         Scenes.Frames(0.1f);

@@ -154,6 +154,10 @@ public class PacketTests : GameTest
         Assert.True(Scenes.Shown(map, "UpCenter/BoxIconBtn"));
         Assert.True(Scenes.Shown(map, "UpCenter/BoxIconBtn/NowCoinText"));
         Assert.Equal("0", Scenes.Text(map, "UpCenter/BoxIconBtn/NowCoinText"));
+        // the first reply, as at the start, only refreshes the coin text
+        Model.isCanFirstGetMyEatInfo = true;
+        Scenes.Tap(map, "UpCenter/BoxIconBtn");
+        Assert.Empty(heard);
         Scenes.Tap(map, "UpCenter/BoxIconBtn");
         Assert.Equal(UIName.TriangleUI, ((UICommandData)Heard("Menu_MoveToOtherScreen").data).UIname);
     }
