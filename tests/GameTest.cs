@@ -17,10 +17,15 @@ public abstract class GameTest
 
     protected GameTest()
     {
-        Engine.Clear();
-        typeof(GameSignalManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        Clear();
         Application.platform = RuntimePlatform.Android;
         System.Console.SetOut(log);
+    }
+
+    protected static void Clear()
+    {
+        Engine.Clear();
+        typeof(GameSignalManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 
     protected void Start(params string[] listenTo)

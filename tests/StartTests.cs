@@ -34,8 +34,7 @@ public class StartTests : GameTest
         Assert.True(Signals.isCanShow_Level_InsertAd_ios);
         Assert.False(Signals.isCanShow_Level_InsertAd_android);
 
-        Engine.Clear();
-        typeof(GameSignalManager).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        Clear();
         Start();
         Assert.False(Signals.gpv_ios_box_open || Signals.gpv_android_box_open || Signals.isIosShowBox || Signals.isCanShow_Level_InsertAd_android);
         // the limits are asked for on every platform
