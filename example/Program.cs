@@ -108,16 +108,16 @@ public static class Program
         dispatcher.Dispatch("UIController_Triangle_GetTriangleHistory");
 
         Step("level up");
+        Model model = MVCSContext.firstContext.injectionBinder.GetInstance<Model>();
         PlayerPrefs.SetInt("Level", 5);
         dispatcher.Dispatch("UIController_ToOtherScreen", new UICommandData(UIName.LevleUPUI, true));
-        GameObject levelUp = ((MVCSContext.firstContext.injectionBinder.GetInstance<Model>()).UI_View_Dic[UIName.LevleUPUI]).gameObject;
+        GameObject levelUp = model.UI_View_Dic[UIName.LevleUPUI].gameObject;
         string vp = "ScreenAdaption_LevelUpUI_Center/Viewport/";
         Console.WriteLine("level text: " + Scenes.Text(levelUp, vp + "LevelTipsText") + ", particles " + Scenes.Find(levelUp, vp + "effect").GetComponent<ParticleSystem>().isPlaying);
         Scenes.Tap(levelUp, vp + "closeBtn");
         Console.WriteLine("level-up shown: " + levelUp.activeSelf + ", counted toward the interstitial: " + signals.Level_Insert_Controller_Times_Cur);
 
         Step("game over");
-        Model model = MVCSContext.firstContext.injectionBinder.GetInstance<Model>();
         PlayerPrefs.SetInt("Score", 1200);
         PlayerPrefs.SetInt("HighestScore", 3400);
         model.isGameOverToOverUI = true;

@@ -45,21 +45,32 @@ public class Model
 
     public double GetSoundMusicVolume()
     {
-        return double.Parse(PlayerPrefs.GetString("SoundMusicVolume", "1"), CultureInfo.InvariantCulture);
+        return GetVolume("SoundMusicVolume");
     }
 
     public void SetSoundMusicVolume(double volume)
     {
-        PlayerPrefs.SetString("SoundMusicVolume", volume.ToString("R", CultureInfo.InvariantCulture));
+        SetVolume("SoundMusicVolume", volume);
     }
 
     public double GetSoundEffectVolume()
     {
-        return double.Parse(PlayerPrefs.GetString("SoundEffectVolume", "1"), CultureInfo.InvariantCulture);
+        return GetVolume("SoundEffectVolume");
     }
 
     public void SetSoundEffectVolume(double volume)
     {
-        PlayerPrefs.SetString("SoundEffectVolume", volume.ToString("R", CultureInfo.InvariantCulture));
+        SetVolume("SoundEffectVolume", volume);
+    }
+
+    // saved round-trip, so a volume comes back as the double that was set
+    private double GetVolume(string key)
+    {
+        return double.Parse(PlayerPrefs.GetString(key, "1"), CultureInfo.InvariantCulture);
+    }
+
+    private void SetVolume(string key, double volume)
+    {
+        PlayerPrefs.SetString(key, volume.ToString("R", CultureInfo.InvariantCulture));
     }
 }
