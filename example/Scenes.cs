@@ -171,7 +171,7 @@ public static class Scenes
         GameObject top = new GameObject("TopUI");
         FlyEffect fly = top.AddComponent<FlyEffect>();
         fly.FlyMoveFabs = new GameObject("FlyCoin");
-        fly.FlyMoveFabs.AddComponent<Image>();
+        fly.FlyMoveFabs.AddComponent<Image>().sprite = Resources.Load<Sprite>("Images/coin");
         fly.FlyCon = Child(top, "FlyCon");
         fly.MoveCoinPosObj = Child(top, "CoinIcon");
         fly.MoveCoinPosObj.transform.position = new Vector3(300, 800, 0);

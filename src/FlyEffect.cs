@@ -17,11 +17,11 @@ public class FlyEffect : MonoBehaviour {
     /// <param name="posY">开始位置y轴偏移</param>
     public void FlyEffectShow(int num, Vector3 startPos, string startPosType = "coin",float posY = 100f,string loadImgName = "",string loadImgPath = "",float scale=1f)
     {
+        // The custom sprite goes on this call's coins only; the template keeps the coin image.
+        Sprite loadSprite = null;
         if(loadImgName != "")
         {
-            // This sets the sprite on the template itself, so it also applies to later calls that
-            // pass no name.
-            FlyMoveFabs.GetComponent<Image>().sprite = Util.GetSpritePrefabs(loadImgName,loadImgPath);
+            loadSprite = Util.GetSpritePrefabs(loadImgName,loadImgPath);
         }
 
         // At most 10 coins are spawned, and zero or a negative count spawns none.
@@ -33,10 +33,14 @@ public class FlyEffect : MonoBehaviour {
         {
             GameObject effectItem = Instantiate(FlyMoveFabs);
             effectItem.transform.SetParent(FlyCon.gameObject.transform);
-            // Only x and y come from startPos, and z keeps its value from after parenting.
+            if(loadSprite != null)
+            {
+                effectItem.GetComponent<Image>().sprite = loadSprite;
+            }
+            // x and y come from startPos, y raised by posY, and z keeps its value from after parenting.
             Vector3 temPos = effectItem.transform.position;
             temPos.x = startPos.x;
-            temPos.y = startPos.y;
+            temPos.y = startPos.y + posY;
             effectItem.transform.position = temPos;
             effectItem.transform.localScale = new Vector3(scale, scale, scale);
             effectItem.AddComponent<curve>();

@@ -25,9 +25,8 @@ public class LevelUpUIMediator : EventMediator
 
     public override void OnRemove()
     {
-        // Only the back-to-menu listener is removed; the tips-text listener stays attached to the
-        // view dispatcher.
         view.dispatcher.RemoveListener(LevelUpUIView.BackToMenu, onViewClicked);
+        view.dispatcher.RemoveListener(LevelUpUIView.Event_ReSetLevelTipsText, ReSetLevelTipsText);
         Debug.Log("Mediator OnRemove");
     }
 

@@ -34,6 +34,11 @@ public class OverUIMediator : EventMediator
     public override void OnRemove()
     {
         view.dispatcher.RemoveListener("BackToMenu", onViewClicked);
+        view.dispatcher.RemoveListener("ADPLAYMenu", onViewADClicked);
+        view.dispatcher.RemoveListener("RESTMenu", onViewRestClicked);
+        view.dispatcher.RemoveListener("Show", onSHow);
+        view.dispatcher.RemoveListener("Event_OnClickCloseBtn", OnClickCloseBtn);
+        view.dispatcher.RemoveListener("Event_ChoiceUIState", Event_ChoiceUIState);
         Debug.Log("Mediator OnRemove");
     }
 

@@ -540,15 +540,15 @@ public class ToponAdManager : MonoBehaviour
     {
         
         // Screens 1334 px tall or less get a 750x133 banner centered at the bottom; taller screens
-        // get a full-width banner 180 px high placed 165 px above the bottom edge.
-        ATRect bannerRect = new ATRect(0, Screen.height - 165, Screen.width, 180, true);
+        // get a full-width banner 180 px high at the bottom edge.
+        ATRect bannerRect = new ATRect(0, Screen.height - 180, Screen.width, 180, true);
         if (Screen.height <= 1334)
         {
             bannerRect = new ATRect((Screen.width - 750) / 2, Screen.height - 133, 750, 133, true);
         }
         else
         {
-            bannerRect = new ATRect(0, Screen.height - 165, Screen.width, 180, true);
+            bannerRect = new ATRect(0, Screen.height - 180, Screen.width, 180, true);
         }
 
         ATBannerAd.Instance.showBannerAd(mPlacementId_banner_all, bannerRect);

@@ -32,7 +32,7 @@ public class AdsTests : GameTest
         Scenes.Frames(1f);
         Assert.True(ToponAdManager.Instance.IsVideoReady());
         Assert.True(ToponAdManager.Instance.IsNativeAdReady());
-        Assert.Contains("banner at (0, 1755) size 1080x180", log.ToString());
+        Assert.Contains("banner at (0, 1740) size 1080x180", log.ToString());
 
         ToponAdManager.Instance.ShowVideo(EventSource.SuccConOpenBtn, target.gameObject, "Done");
         Assert.Equal(0, target.calls);

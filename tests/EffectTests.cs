@@ -11,8 +11,8 @@ public class EffectTests : GameTest
         FlyEffect fly = Scenes.Fly();
         fly.FlyEffectShow(12, new Vector3(-200, -300, 0), "coin", 100f, "gold", "Images/");
         Assert.Equal(10, fly.FlyCon.transform.childCount);
-        Assert.Equal("Images/gold", fly.FlyMoveFabs.GetComponent<Image>().sprite.name);
         GameObject coin = fly.FlyCon.transform.Find("FlyCoin(Clone)").gameObject;
+        Assert.Equal("Images/gold", coin.GetComponent<Image>().sprite.name);
         Assert.Equal(-200, coin.transform.position.x);
 
         Time.timeScale = 0;
@@ -29,6 +29,8 @@ public class EffectTests : GameTest
 
         fly.FlyEffectShow(0, new Vector3(0, 0, 0));
         Assert.Equal(0, fly.FlyCon.transform.childCount);
+        fly.FlyEffectShow(1, new Vector3(0, 0, 0));
+        Assert.Equal("Images/coin", fly.FlyCon.transform.Find("FlyCoin(Clone)").GetComponent<Image>().sprite.name);
     }
 
     [Fact]
