@@ -177,15 +177,4 @@ public static class Scenes
         fly.MoveCoinPosObj.transform.position = new Vector3(300, 800, 0);
         return fly;
     }
-
-    /// <summary>The whole of PlayScene, as the map screen loads it.</summary>
-    public static void PlayScene()
-    {
-        SceneManager.LoadScene("PlayScene");
-        PlayView();
-        PlayMenu();
-        LevelUp();
-        Over();
-        Fly();
-    }
 }
