@@ -110,8 +110,8 @@ public static class Program
         Step("level up");
         Model model = MVCSContext.firstContext.injectionBinder.GetInstance<Model>();
         PlayerPrefs.SetInt("Level", 5);
-        dispatcher.Dispatch("UIController_ToOtherScreen", new UICommandData(UIName.LevleUPUI, true));
-        GameObject levelUp = model.UI_View_Dic[UIName.LevleUPUI].gameObject;
+        dispatcher.Dispatch("UIController_ToOtherScreen", new UICommandData(UIName.LevelUpUI, true));
+        GameObject levelUp = model.UI_View_Dic[UIName.LevelUpUI].gameObject;
         string vp = "ScreenAdaption_LevelUpUI_Center/Viewport/";
         Console.WriteLine("level text: " + Scenes.Text(levelUp, vp + "LevelTipsText") + ", particles " + Scenes.Find(levelUp, vp + "effect").GetComponent<ParticleSystem>().isPlaying);
         Scenes.Tap(levelUp, vp + "closeBtn");

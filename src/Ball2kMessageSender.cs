@@ -31,17 +31,17 @@ public class Ball2kMessageSender
     {
         JsonData msg = Msg("packetInfo");
         msg["packetType"] = packetType;
-        Send<ScBallGetBalltate>(msg, "UIController_BackRedGiftReceiveInfo");
+        Send<ScBallGetBallState>(msg, "UIController_BackRedGiftReceiveInfo");
     }
 
-    public void SengBall_openBallSingle(string token)
+    public void SendBall_openBallSingle(string token)
     {
         JsonData msg = Msg("openPacket");
         msg["token"] = token;
         Send<ScBall_openBallSingle>(msg, "UIController_Back_Ball_openBallSingle");
     }
 
-    public void SengBall_openBallMultiple(string token)
+    public void SendBall_openBallMultiple(string token)
     {
         JsonData msg = Msg("doublePacket");
         msg["token"] = token;
@@ -75,6 +75,6 @@ public class Ball2kMessageSender
 
     public void CsVersionController_All()
     {
-        Send<ScVersionControler_backType>(Msg("allSwitches"), "UIController_ScVersionControler_back");
+        Send<ScVersionController_backType>(Msg("allSwitches"), "UIController_ScVersionControler_back");
     }
 }

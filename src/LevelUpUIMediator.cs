@@ -20,7 +20,7 @@ public class LevelUpUIMediator : EventMediator
         view.dispatcher.AddListener(LevelUpUIView.Event_ReSetLevelTipsText, ReSetLevelTipsText);
         // Dictionary Add throws on a duplicate key, so registering this mediator a second time
         // without clearing the entry would fail here.
-        model.UI_View_Dic.Add(UIName.LevleUPUI, this.view);
+        model.UI_View_Dic.Add(UIName.LevelUpUI, this.view);
     }
 
     public override void OnRemove()

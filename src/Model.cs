@@ -12,8 +12,8 @@ public class Model
 
     public ScBallGetMyEat myEat;
     public ScBall_openBallSingle TriangleInfo;
-    public string redGiftToke_Common = "";
-    public string redGiftToke_CanDouble = "";
+    public string redGiftToken_Common = "";
+    public string redGiftToken_CanDouble = "";
     public bool isShowMenuTipsUI;
     public bool isCanFirstGetMyEatInfo = true;
     public bool isGameOverToOverUI;

@@ -31,7 +31,7 @@ public class NewMenuMediator : EventMediator
         dispatcher.AddListener("Box_SuccBackSingle", Box_SuccBackSingle);
         dispatcher.AddListener("Box_CanDoubleBoxInfoBack", Box_CanDoubleBoxInfoBack);
         dispatcher.AddListener("Box_SuccBackCanDoubleFirst", SuccBackCanDoubleFirst);
-        dispatcher.AddListener("Box_SuccBackCanDoubleScend", SuccBackCanDoubleScend);
+        dispatcher.AddListener("Box_SuccBackCanDoubleScend", SuccBackCanDoubleSecond);
 
         ResetNowCoinText();
 
@@ -57,7 +57,7 @@ public class NewMenuMediator : EventMediator
     {
         // Clearing the token first makes ShowSuccCon fall back to the ad panel until a fresh token
         // arrives.
-        model.redGiftToke_Common = "";
+        model.redGiftToken_Common = "";
         dispatcher.Dispatch("UIController_GetRedGiftReceiveInfo", RedGiftState.Common);//获取红包信息
     }
     void OnClickSuccConBoxOpenBtn()
@@ -100,7 +100,7 @@ public class NewMenuMediator : EventMediator
         if (view != null)
         {
             // Only resultCode 0 shows the icon; any other code leaves it hidden.
-            ScBallGetBalltate ScBallGetCanDoubleMoneyInfo = (ScBallGetBalltate)e.data;
+            ScBallGetBallState ScBallGetCanDoubleMoneyInfo = (ScBallGetBallState)e.data;
             if (ScBallGetCanDoubleMoneyInfo.resultCode == 0)
             {
                 if (!view.canDoubleBoxIcon.activeSelf)
@@ -150,12 +150,12 @@ public class NewMenuMediator : EventMediator
     {
         dispatcher.Dispatch("UIController_Send_Ball_openBallDouble");
     }
-    void SuccBackCanDoubleScend(IEvent e)
+    void SuccBackCanDoubleSecond(IEvent e)
     {
         if (view != null)
         {
             ScBall_openBallMultiple payload = (ScBall_openBallMultiple)e.data;
-            view.SuccBackCanDoubleScend(payload);
+            view.SuccBackCanDoubleSecond(payload);
         }
     }
 

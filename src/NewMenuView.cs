@@ -139,7 +139,7 @@ public class NewMenuView : View
     {
         // A non-empty token means a packet is waiting: the box panel replaces the native ad and
         // the level timer is paused.
-        if (model.redGiftToke_Common != "")
+        if (model.redGiftToken_Common != "")
         {
             succConBoxCon.SetActive(true);
             isTimeGoOn = false;
@@ -238,14 +238,14 @@ public class NewMenuView : View
             closeBtn.SetActive(false);
             DoubleBtn.SetActive(true);
             TriangleBtn.SetActive(false);
-            // Each step waits one second on scaled time: 3, then TimeTow shows 2, TimeOne shows 1,
+            // Each step waits one second on scaled time: 3, then TimeTwo shows 2, TimeOne shows 1,
             // and TimeClose reveals the close button after three seconds in total.
-            Invoke("TimeTow", 1);
+            Invoke("TimeTwo", 1);
         }
         curNewCoinText.GetComponent<Text>().text = payload.packet.amount + "元";
         allNewCoinText.GetComponent<Text>().text = "当前余额:" + model.myEat.wallet.balance.ToString() + "元";
     }
-    void TimeTow()
+    void TimeTwo()
     {
         timeThreeImage.SetActive(false);
         timeTwoImage.SetActive(true);
@@ -278,7 +278,7 @@ public class NewMenuView : View
     }
 
 
-    internal void SuccBackCanDoubleScend(ScBall_openBallMultiple payload)
+    internal void SuccBackCanDoubleSecond(ScBall_openBallMultiple payload)
     {
         // Cancelling every pending Invoke stops the countdown so it cannot hide the close button
         // state set below.

@@ -23,7 +23,7 @@ public class OverUIMediator : EventMediator
         view.dispatcher.AddListener("BackToMenu", onViewClicked);
         view.dispatcher.AddListener("ADPLAYMenu", onViewADClicked);
         view.dispatcher.AddListener("RESTMenu", onViewRestClicked);
-        view.dispatcher.AddListener("Show", onSHow);
+        view.dispatcher.AddListener("Show", onShow);
         view.dispatcher.AddListener("Event_OnClickCloseBtn", OnClickCloseBtn);
         view.dispatcher.AddListener("Event_ChoiceUIState", Event_ChoiceUIState);
         // Like the level-up screen, a second registration under the same name throws on Add.
@@ -36,13 +36,13 @@ public class OverUIMediator : EventMediator
         view.dispatcher.RemoveListener("BackToMenu", onViewClicked);
         view.dispatcher.RemoveListener("ADPLAYMenu", onViewADClicked);
         view.dispatcher.RemoveListener("RESTMenu", onViewRestClicked);
-        view.dispatcher.RemoveListener("Show", onSHow);
+        view.dispatcher.RemoveListener("Show", onShow);
         view.dispatcher.RemoveListener("Event_OnClickCloseBtn", OnClickCloseBtn);
         view.dispatcher.RemoveListener("Event_ChoiceUIState", Event_ChoiceUIState);
         Debug.Log("Mediator OnRemove");
     }
 
-    void onSHow()
+    void onShow()
     {
         // Without a wallet, -999 is passed as the amount so the view receives a value it can tell
         // apart from a real one.

@@ -21,7 +21,7 @@ public class WithdrawalOrder
     public double amount;
 }
 
-public class ScBallGetBalltate
+public class ScBallGetBallState
 {
     public int resultCode;
     public int packetType;
@@ -67,14 +67,14 @@ public class ScSystem_VersionController
     public string value;
 }
 
-public class ScVersionControler_item
+public class ScVersionController_item
 {
     public string optionId;
     public string value1;
     public string value2;
 }
 
-public class ScVersionControler_backType
+public class ScVersionController_backType
 {
-    public ScVersionControler_item[] items;
+    public ScVersionController_item[] items;
 }

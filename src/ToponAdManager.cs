@@ -37,7 +37,7 @@ public class ToponAdManager : MonoBehaviour
     // ads controller
     private readonly IDictionary<AdsShowType, AdContext> _adContextMap = new Dictionary<AdsShowType, AdContext>();
     private string curInterstitial = "";
-    private ToponAdManager.RewardedVideokListener _rewardedVideoListener;
+    private ToponAdManager.RewardedVideoListener _rewardedVideoListener;
     private ToponAdManager.NativeAdListener _nativeAdListener;
     private ToponAdManager.InterstitialAdListener _interstitialAdListener;
     private ToponAdManager.BannerCallback bannerCallback;
@@ -218,7 +218,7 @@ public class ToponAdManager : MonoBehaviour
         // a new load.
         if (_rewardedVideoListener == null)
         {
-            _rewardedVideoListener = new ToponAdManager.RewardedVideokListener(this);
+            _rewardedVideoListener = new ToponAdManager.RewardedVideoListener(this);
             Debug.Log("[Ad.RV] Developer init video....unitId:" + mPlacementId_rewardVideo_all);
             ATRewardedVideo.Instance.setListener(_rewardedVideoListener);
             ATRewardedVideo.Instance.addsetting(mPlacementId_rewardVideo_all, AddSetting());
@@ -774,11 +774,11 @@ public class ToponAdManager : MonoBehaviour
         }
     }
     
-    private class RewardedVideokListener : ATRewardedVideoListener
+    private class RewardedVideoListener : ATRewardedVideoListener
     {
         private readonly ToponAdManager _adManager;
 
-        public RewardedVideokListener(ToponAdManager adManager)
+        public RewardedVideoListener(ToponAdManager adManager)
         {
             this._adManager = adManager;
    

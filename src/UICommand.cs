@@ -38,9 +38,9 @@ public class UICommand : EventCommand{
         dispatcher.AddListener ("UIController_VersionController", VersionController);
         dispatcher.AddListener ("UIController_Ios_RedGiftCheck", Ios_RedGiftCheck);
 
-        dispatcher.AddListener ("UIController_InstertShowCheck", InstertShowCheck);
-        dispatcher.AddListener ("UIController_InstertCheck_Times", InstertCheck_Times);
-        dispatcher.AddListener ("UIController_ScVersionControler_back", ScVersionControler_back);
+        dispatcher.AddListener ("UIController_InstertShowCheck", InsertShowCheck);
+        dispatcher.AddListener ("UIController_InstertCheck_Times", InsertCheck_Times);
+        dispatcher.AddListener ("UIController_ScVersionControler_back", ScVersionController_back);
         dispatcher.AddListener ("UIController_CsVersionController_All", CsVersionController_All);
 
        
@@ -82,21 +82,21 @@ public class UICommand : EventCommand{
     void BackRedGiftReceiveInfo(IEvent evt){
         // Each token is cleared on a non-zero result so that a later open sends an empty token,
         // not a stale one.
-        ScBallGetBalltate backData = ((ScBallGetBalltate)evt.data);
+        ScBallGetBallState backData = ((ScBallGetBallState)evt.data);
 
         if (backData.packetType == RedGiftState.Common) {
             if (backData.resultCode == 0) {
-                model.redGiftToke_Common = backData.packetToken;
+                model.redGiftToken_Common = backData.packetToken;
             } else {
-                model.redGiftToke_Common = "";
+                model.redGiftToken_Common = "";
             }
         }else if (backData.packetType == RedGiftState.CanDoubleBox) {
             if (backData.resultCode == 0) {
-                model.redGiftToke_CanDouble = backData.packetToken;
+                model.redGiftToken_CanDouble = backData.packetToken;
                 // Only a successful double-capable reply notifies the box view.
                 dispatcher.Dispatch ("Box_CanDoubleBoxInfoBack", backData);
             } else {
-                model.redGiftToke_CanDouble = "";
+                model.redGiftToken_CanDouble = "";
             }
         }
     }
@@ -104,12 +104,12 @@ public class UICommand : EventCommand{
     void OpenRedGiftSendSingle(IEvent e){
         // Common boxes open without the platform switch check; double-capable boxes need it.
         if ((int)e.data == RedGiftState.Common) {
-            MessageSender.SengBall_openBallSingle (model.redGiftToke_Common);
+            MessageSender.SendBall_openBallSingle (model.redGiftToken_Common);
         }
         else if ((int)e.data == RedGiftState.CanDoubleBox) {
             if ((Application.platform == RuntimePlatform.Android && GameSignalManager.getInstance().gpv_android_box_open) 
                 || (Application.platform == RuntimePlatform.IPhonePlayer && GameSignalManager.getInstance().gpv_ios_box_open)) {
-                MessageSender.SengBall_openBallSingle (model.redGiftToke_CanDouble);
+                MessageSender.SendBall_openBallSingle (model.redGiftToken_CanDouble);
             }
         }
     }
@@ -130,7 +130,7 @@ public class UICommand : EventCommand{
     }
         
     void OpenRedGiftSendDouble(IEvent e){
-        MessageSender.SengBall_openBallMultiple (model.redGiftToke_CanDouble);
+        MessageSender.SendBall_openBallMultiple (model.redGiftToken_CanDouble);
     }
 
 
@@ -225,7 +225,7 @@ public class UICommand : EventCommand{
         }
     }
 
-    void InstertShowCheck(){
+    void InsertShowCheck(){
         // Only switches that are still off are requested, so enabled ones are not sent again.
         if (Application.platform == RuntimePlatform.IPhonePlayer) { 
             if (!GameSignalManager.getInstance().isCanShow_Level_InsertAd_ios) {
@@ -246,7 +246,7 @@ public class UICommand : EventCommand{
         }
     }
 
-    void InstertCheck_Times(){
+    void InsertCheck_Times(){
         // 99999 marks a limit not yet received from the server; the query uses "default" in place
         // of the app version.
         if (GameSignalManager.getInstance().Level_Insert_Controller_Times == 99999){
@@ -258,8 +258,8 @@ public class UICommand : EventCommand{
    
     }
 
-    void ScVersionControler_back(IEvent e){
-        ScVersionControler_backType info = (ScVersionControler_backType)e.data;
+    void ScVersionController_back(IEvent e){
+        ScVersionController_backType info = (ScVersionController_backType)e.data;
         Debug.LogFormat("[NetMessage] gpv版本控制返回准备分析派发 {0}",info);
         // Cleared before parsing, so a parse failure below still leaves the flag reset.
         GameSignalManager.getInstance ().isSendGPV_Controller = false;

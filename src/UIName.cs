@@ -6,7 +6,7 @@ public class UIName
     public const int MenuUI = 0;
     public const int TriangleUI = 1;
     public const int RedGiftAdUI = 2;
-    public const int LevleUPUI = 3;
+    public const int LevelUpUI = 3;
     public const int OverUI = 4;
     public const int ShopUI = 5;
     public const int TurnUI = 6;

@@ -17,7 +17,7 @@ public class gameViewMain : MonoBehaviour
         ScreenManager.Instance.CheckScale();
         ScaleAdaptationList();
 
-        startBtn.AddComponent<Button>().onClick.AddListener(OnCLickStartBtn);
+        startBtn.AddComponent<Button>().onClick.AddListener(OnClickStartBtn);
         ruleBtn.AddComponent<Button>().onClick.AddListener(ShowRule);
         rightIconBtn.AddComponent<Button>().onClick.AddListener(ChoiceRightIcon);
     }
@@ -30,7 +30,7 @@ public class gameViewMain : MonoBehaviour
         }
     }
 
-    void OnCLickStartBtn()
+    void OnClickStartBtn()
     {
         // Consent exists only as the check mark's active state, so it returns to its scene default
         // each time the menu loads.

@@ -27,7 +27,7 @@ public class PacketTests : GameTest
         Start("SuccUI_NextLevel");
         menu = PlayMenu();
         Mediator.SendPassBoxInfo();
-        Assert.NotEqual("", Model.redGiftToke_Common);
+        Assert.NotEqual("", Model.redGiftToken_Common);
         Scenes.Find(menu, "SuccConUI").SetActive(true);
         menu.GetComponent<NewMenuView>().ShowSuccCon();
         Assert.True(Scenes.Shown(menu, Succ + "NewBoxCon"));
@@ -57,7 +57,7 @@ public class PacketTests : GameTest
         Start();
         menu = PlayMenu();
         OpenLevelPacket();
-        Assert.Equal("", Model.redGiftToke_Common);
+        Assert.Equal("", Model.redGiftToken_Common);
         Assert.True(Scenes.Shown(menu, Succ + "ADCon"));
         Assert.True(menu.GetComponent<NewMenuView>().isTimeGoOn);
         Assert.False(Scenes.Shown(menu, "BoxGetSuccCon"));
@@ -127,15 +127,15 @@ public class PacketTests : GameTest
     {
         Start();
         menu = PlayMenu();
-        Dispatcher.Dispatch("UIController_BackRedGiftReceiveInfo", new ScBallGetBalltate { resultCode = 1, packetType = RedGiftState.CanDoubleBox, packetToken = "T9" });
+        Dispatcher.Dispatch("UIController_BackRedGiftReceiveInfo", new ScBallGetBallState { resultCode = 1, packetType = RedGiftState.CanDoubleBox, packetToken = "T9" });
         Assert.False(Scenes.Shown(menu, Icon));
-        Assert.Equal("", Model.redGiftToke_CanDouble);
+        Assert.Equal("", Model.redGiftToken_CanDouble);
 
         Mediator.SendCanDoubleBoxInfo();
-        string token = Model.redGiftToke_CanDouble;
+        string token = Model.redGiftToken_CanDouble;
         // no second query while the icon shows
         Mediator.SendCanDoubleBoxInfo();
-        Assert.Equal(token, Model.redGiftToke_CanDouble);
+        Assert.Equal(token, Model.redGiftToken_CanDouble);
 
         Scenes.Tap(menu, Icon);
         Assert.True(Scenes.Shown(menu, Bg + "CloseBtn"));

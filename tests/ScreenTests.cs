@@ -28,9 +28,9 @@ public class ScreenTests : GameTest
     public void ScreensSwitchThroughUICommandWithMenuTipsOnce()
     {
         StartPlay("Menu_ShowTipsUI");
-        Show(UIName.LevleUPUI);
+        Show(UIName.LevelUpUI);
         Assert.True(levelUp.activeSelf);
-        Show(UIName.LevleUPUI, false);
+        Show(UIName.LevelUpUI, false);
         Assert.False(levelUp.activeSelf);
         Assert.DoesNotContain("hide banner", log.ToString());
 
@@ -46,7 +46,7 @@ public class ScreenTests : GameTest
     {
         StartPlay("LevelUpUI_LevelUpToOtherScreen", "Clear_CreatBallNum");
         PlayerPrefs.SetInt("Level", 5);
-        Show(UIName.LevleUPUI);
+        Show(UIName.LevelUpUI);
         Assert.Equal("Lv.5", Scenes.Text(levelUp, LevelVp + "LevelTipsText"));
         Assert.True(Scenes.Find(levelUp, LevelVp + "effect").GetComponent<ParticleSystem>().isPlaying);
         Assert.Equal(1080, Scenes.Find(levelUp, LevelVp + "LevelUpUINameBg").GetComponent<RectTransform>().sizeDelta.x);
