@@ -99,11 +99,11 @@ public static class Program
 
         Step("the wallet and a withdrawal");
         Scenes.Tap(menu, "UpCenteScale/UpCenter/BoxIconBtn");
-        dispatcher.Dispatch("UIController_Triangle_SendUserInfo", new CsBallFieldscak { amount = 0.5 });
+        dispatcher.Dispatch("UIController_Triangle_SendUserInfo", new CsBallWithdraw { amount = 0.5 });
         Console.WriteLine("coins after withdrawing 0.5: " + Scenes.Text(menu, "UpCenteScale/UpCenter/BoxIconBtn/NowCoinText"));
         dispatcher.AddListener("UIController_Triangle_GetTriangleHistoryBack_ToView", (IEvent e) =>
         {
-            foreach (WithdrawalOrder o in ((ScKnapsackOrdersHistory)e.data).orders) Console.WriteLine("history: " + o.orderId + " " + o.amount + "元");
+            foreach (WithdrawalOrder o in ((ScWithdrawalOrdersHistory)e.data).orders) Console.WriteLine("history: " + o.orderId + " " + o.amount + "元");
         });
         dispatcher.Dispatch("UIController_Triangle_GetTriangleHistory");
 

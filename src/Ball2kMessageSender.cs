@@ -53,16 +53,16 @@ public class Ball2kMessageSender
         Send<ScBallGetMyEat>(Msg("myEat"), "UIController_Back_BallGetMyEat");
     }
 
-    public void Cs_Ball_Fieldscak(CsBallFieldscak userinfo)
+    public void Cs_Ball_Withdraw(CsBallWithdraw userinfo)
     {
         JsonData msg = Msg("withdraw");
         msg["amount"] = userinfo.amount;
-        Send<ScBallFieldscak>(msg, "UIController_Triangle_GetNowCoinBack");
+        Send<ScBallWithdraw>(msg, "UIController_Triangle_GetNowCoinBack");
     }
 
     public void CsGetTriangleHistory()
     {
-        Send<ScKnapsackOrdersHistory>(Msg("history"), "UIController_Triangle_GetTriangleHistory_Back");
+        Send<ScWithdrawalOrdersHistory>(Msg("history"), "UIController_Triangle_GetTriangleHistory_Back");
     }
 
     public void CsSystem_VersionController(string version, string optionId)

@@ -100,8 +100,8 @@ public class NewMenuMediator : EventMediator
         if (view != null)
         {
             // Only resultCode 0 shows the icon; any other code leaves it hidden.
-            ScBallGetBallState ScBallGetCanDoubleMoneyInfo = (ScBallGetBallState)e.data;
-            if (ScBallGetCanDoubleMoneyInfo.resultCode == 0)
+            ScBallGetBallState backData = (ScBallGetBallState)e.data;
+            if (backData.resultCode == 0)
             {
                 if (!view.canDoubleBoxIcon.activeSelf)
                 {

@@ -45,18 +45,18 @@ public class ScBallGetMyEat
     public BallWallet wallet;
 }
 
-public class CsBallFieldscak
+public class CsBallWithdraw
 {
     public double amount;
 }
 
-public class ScBallFieldscak
+public class ScBallWithdraw
 {
     public BallWallet wallet;
     public WithdrawalOrder withdrawalOrder;
 }
 
-public class ScKnapsackOrdersHistory
+public class ScWithdrawalOrdersHistory
 {
     public WithdrawalOrder[] orders;
 }

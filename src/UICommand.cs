@@ -164,12 +164,12 @@ public class UICommand : EventCommand{
     }
 
     void Triangle_SendUserInfo(IEvent e){
-        CsBallFieldscak userinfo = e.data as CsBallFieldscak;
-        MessageSender.Cs_Ball_Fieldscak(userinfo);
+        CsBallWithdraw userinfo = e.data as CsBallWithdraw;
+        MessageSender.Cs_Ball_Withdraw(userinfo);
     }
 
     void Triangle_BackUserInfo(IEvent e){
-        ScBallFieldscak backInfo = (ScBallFieldscak)e.data;
+        ScBallWithdraw backInfo = (ScBallWithdraw)e.data;
         model.myEat.wallet = backInfo.wallet;
         dispatcher.Dispatch ("Menu_ResetNowCoinText");
         // The wallet is updated before the Triangle screen receives the withdrawal order.
@@ -181,7 +181,7 @@ public class UICommand : EventCommand{
     }
 
     void GetTriangleHistory_Back(IEvent e){
-        ScKnapsackOrdersHistory backData = (ScKnapsackOrdersHistory)e.data;
+        ScWithdrawalOrdersHistory backData = (ScWithdrawalOrdersHistory)e.data;
         dispatcher.Dispatch ("UIController_Triangle_GetTriangleHistoryBack_ToView", backData);
     }
 

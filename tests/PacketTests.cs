@@ -179,16 +179,16 @@ public class PacketTests : GameTest
         Start("UIController_Triangle_GetNowCoinBackSuccToTriangleUI", "UIController_Triangle_GetTriangleHistoryBack_ToView");
         menu = PlayMenu();
         OpenLevelPacket();
-        Dispatcher.Dispatch("UIController_Triangle_SendUserInfo", new CsBallFieldscak { amount = 5 });
+        Dispatcher.Dispatch("UIController_Triangle_SendUserInfo", new CsBallWithdraw { amount = 5 });
         Assert.Null(heard[0].data);
         Assert.Equal("0.3", Scenes.Text(menu, CoinText));
 
-        Dispatcher.Dispatch("UIController_Triangle_SendUserInfo", new CsBallFieldscak { amount = 0.2 });
+        Dispatcher.Dispatch("UIController_Triangle_SendUserInfo", new CsBallWithdraw { amount = 0.2 });
         Assert.Equal(0.2, ((WithdrawalOrder)heard[1].data).amount);
         Assert.Equal("0.1", Scenes.Text(menu, CoinText));
 
         Dispatcher.Dispatch("UIController_Triangle_GetTriangleHistory");
-        WithdrawalOrder[] orders = ((ScKnapsackOrdersHistory)Heard("UIController_Triangle_GetTriangleHistoryBack_ToView").data).orders;
+        WithdrawalOrder[] orders = ((ScWithdrawalOrdersHistory)Heard("UIController_Triangle_GetTriangleHistoryBack_ToView").data).orders;
         Assert.Single(orders);
         Assert.Equal(0.2, orders[0].amount);
     }
