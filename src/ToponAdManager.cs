@@ -432,14 +432,14 @@ public class ToponAdManager : MonoBehaviour
         //主容器 
         int x = (int)(655 * ScreenManager.Instance.scaleFactor);
         int y = (int)(700 * ScreenManager.Instance.scaleFactor);
-        float xsize = ((1 - (float)(x) / (float)Screen.width)) * Screen.width / 2;
+        float xsize = (1 - (float)x / Screen.width) * Screen.width / 2;
         // Puts the container's vertical center 380 scaled units below the screen middle. State 1
         // uses 206 instead, which places it higher.
-        float ysize = -(-Screen.height / 2f - (380 * ScreenManager.Instance.scaleFactor) + (y) / 2);
+        float ysize = -(-Screen.height / 2f - (380 * ScreenManager.Instance.scaleFactor) + y / 2);
 
         if (state == 1)
         {
-             ysize = -(-Screen.height / 2f - (206 * ScreenManager.Instance.scaleFactor) + (y) / 2);
+             ysize = -(-Screen.height / 2f - (206 * ScreenManager.Instance.scaleFactor) + y / 2);
         }
         rootbasex = (int)xsize;
         rootbasey = (int)ysize;

@@ -50,8 +50,6 @@ public class curve : MonoBehaviour {
     {
         if(IfMove)
         {
-            float percentValue = TimeYet / TimeUp;
-
             float x = TimeYet / TimeUp;
             Vector3 temPos = gameObject.transform.position;
             // Each axis uses its own coefficient component, so the path bends away from the
